@@ -342,7 +342,7 @@ public class FunctionalCampers : Script
         // The memory file is read or created on every tick, including while driving. If it is
         // missing it is created with a single INIT line, and if reading fails INIT is used in
         // memory.
-        string iniPath = @"scripts\Camper_Data\camper_memory.ini";
+        string iniPath = Path.Combine("scripts", "Camper_Data", "camper_memory.ini");
         string[] lines;
         if (!File.Exists(iniPath))
         {
@@ -380,7 +380,7 @@ public class FunctionalCampers : Script
             // marker line has been written to the memory file.
             if ((veh.Exists() ||
                             veh.Model.Hash == Game.GenerateHash("camper")) &&
-                        File.Exists(@"scripts\Camper_Data\camper_memory.ini"))
+                        File.Exists(iniPath))
             {
                 if (!lines.Contains("c8x65f3"))
                 {
@@ -427,7 +427,7 @@ public class FunctionalCampers : Script
                     // again. lines always has at least one entry: either INIT or the file
                     // contents.
                     lines[0] = "c8x65f3";
-                    File.WriteAllLines(@"scripts\Camper_Data\camper_memory.ini", lines);
+                    File.WriteAllLines(iniPath, lines);
 
                     // Gravity and camera pitch are set again on each entry and after the shower,
                     // to the same values.
