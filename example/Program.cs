@@ -49,8 +49,7 @@ public static class Program
         switch (words.FirstOrDefault())
         {
             case "drive" when words.Length == 2:
-                player.Position = new Vector3(-300f, -900f, 30f);
-                lastVehicle = World.CreateVehicle(new Model(words[1]), player.Position, 0f);
+                lastVehicle = World.CreateVehicle(new Model(words[1]), new Vector3(-300f, -900f, 30f), 0f);
                 player.CurrentVehicle = lastVehicle;
                 Frames(16, scripts);
                 return true;

@@ -44,9 +44,20 @@ namespace GTA
             Task = new TaskInvoker(this);
         }
 
-        /// <summary>The vehicle the ped sits in, or null.</summary>
-        public Vehicle CurrentVehicle { get; set; }
+        private Vehicle currentVehicle;
+
         public TaskInvoker Task { get; }
+
+        /// <summary>The vehicle the ped sits in, or null; seating the ped puts it where the vehicle is.</summary>
+        public Vehicle CurrentVehicle
+        {
+            get => currentVehicle;
+            set
+            {
+                currentVehicle = value;
+                if (value != null) base.Position = value.Position;
+            }
+        }
 
         /// <summary>Moving a seated ped takes it out of its vehicle.</summary>
         public override Vector3 Position
@@ -54,7 +65,7 @@ namespace GTA
             get => base.Position;
             set
             {
-                CurrentVehicle = null;
+                currentVehicle = null;
                 base.Position = value;
             }
         }

@@ -62,12 +62,7 @@ namespace GTA.Native
         public static T Call<T>(Hash hash, params object[] arguments)
         {
             Record(Enum.IsDefined(typeof(Hash), hash) ? hash.ToString() : "0x" + ((ulong)hash).ToString("X16"), arguments);
-            if (hash == Hash.TASK_WARP_PED_INTO_VEHICLE)
-            {
-                Ped ped = (Ped)arguments[0];
-                ped.Position = ((Vehicle)arguments[1]).Position;
-                ped.CurrentVehicle = (Vehicle)arguments[1];
-            }
+            if (hash == Hash.TASK_WARP_PED_INTO_VEHICLE) ((Ped)arguments[0]).CurrentVehicle = (Vehicle)arguments[1];
             if (typeof(T) == typeof(bool)) return (T)(object)true;
             if (typeof(T) == typeof(int)) return (T)(object)World.NewHandle();
             return default(T);
