@@ -106,8 +106,6 @@ namespace GTA
 
     public sealed class Model
     {
-        private bool loaded;
-
         public Model(string name) : this(Game.GenerateHash(name))
         {
             Name = name;
@@ -122,11 +120,11 @@ namespace GTA
         public string Name { get; }
         public bool IsInCdImage => Hash != 0;
         public bool IsValid => Hash != 0;
-        public bool IsLoaded => loaded;
+        public bool IsLoaded { get; private set; }
 
-        public void Request(int timeout) => loaded = IsValid;
+        public void Request(int timeout) => IsLoaded = IsValid;
 
-        public void MarkAsNoLongerNeeded() => loaded = false;
+        public void MarkAsNoLongerNeeded() => IsLoaded = false;
 
         public static implicit operator int(Model model) => model.Hash;
 

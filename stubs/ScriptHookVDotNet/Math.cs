@@ -1,5 +1,4 @@
 // Stand-in of the script host's GTA.Math, with the members the scripts use.
-using System;
 using System.Globalization;
 
 namespace GTA.Math
