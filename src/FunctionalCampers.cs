@@ -118,6 +118,8 @@ public class FunctionalCampers : Script
         // the player left without using the door.
         if (Game.Player.Character.Position.DistanceTo(new Vector3(150.81f, -1005.19f, -99f)) > 30f)
         {
+            // Level 0 is the game's normal gravity, taken back from the interior's level 3.
+            if (inCamper) Function.Call(Hash.SET_GRAVITY_LEVEL, 0);
             inCamper = false;
         }
         if (!inCamper)
@@ -427,7 +429,8 @@ public class FunctionalCampers : Script
                     // again. lines always has at least one entry: either INIT or the file
                     // contents.
                     lines[0] = "c8x65f3";
-                    File.WriteAllLines(iniPath, lines);
+                    try { File.WriteAllLines(iniPath, lines); }
+                    catch { }
 
                     // Gravity and camera pitch are set again on each entry and after the shower,
                     // to the same values.
@@ -482,6 +485,7 @@ public class FunctionalCampers : Script
 
                     // Seat -1 is the driver's seat.
                     Function.Call(Hash.TASK_WARP_PED_INTO_VEHICLE, playerPed, lastCamper, -1);
+                    Function.Call(Hash.SET_GRAVITY_LEVEL, 0);
                     Function.Call(Hash.DO_SCREEN_FADE_IN, 450);
 
                     inCamper = false;
@@ -546,7 +550,7 @@ public class FunctionalCampers : Script
         Wait(600);
         foreach (Ped ped in World.GetAllPeds())
         {
-            // Unlike the entry and shower sweeps, this one skips the player, who is inside the
+            // Unlike the entry sweep, this one skips the player, who is inside the
             // 10-unit radius at this point.
             if (ped.Position.DistanceTo(new Vector3(150.81f, -1005.19f, -99f)) < 10f && ped != Game.Player.Character)
             {
@@ -561,6 +565,7 @@ public class FunctionalCampers : Script
         // Script cameras are switched off before fading in, so the wake-up is seen from the
         // gameplay camera.
         Function.Call(Hash.RENDER_SCRIPT_CAMS, false, false, 0, true, false, 0);
+        Function.Call(Hash.DESTROY_CAM, splineCam, false);
         Function.Call(Hash.SET_GAMEPLAY_CAM_MAX_MOTION_BLUR_STRENGTH_THIS_UPDATE, true);
         Function.Call(Hash.REQUEST_ANIM_DICT, "switch@franklin@bed");
         while (!Function.Call<bool>(Hash.HAS_ANIM_DICT_LOADED, "switch@franklin@bed"))
@@ -716,13 +721,13 @@ public class FunctionalCampers : Script
         Function.Call(Hash.DO_SCREEN_FADE_OUT, 1000);
         Wait(1720);
         Function.Call(Hash.RENDER_SCRIPT_CAMS, false, false, 0, true, false, 0);
+        Function.Call(Hash.DESTROY_CAM, splineCam2, false);
         Function.Call(Hash.SET_GAMEPLAY_CAM_MAX_MOTION_BLUR_STRENGTH_THIS_UPDATE, true);
         Function.Call(Hash.DO_SCREEN_FADE_IN, 1000);
-        // This sweep has no player exclusion. It runs while the player is still in the stall,
-        // within 10 units.
+        // As in the sleep sweep, the player, still in the stall within 10 units, is skipped.
         foreach (Ped ped in World.GetAllPeds())
         {
-            if (ped.Position.DistanceTo(new Vector3(150.81f, -1005.19f, -99f)) < 10f)
+            if (ped.Position.DistanceTo(new Vector3(150.81f, -1005.19f, -99f)) < 10f && ped != Game.Player.Character)
             {
                 ped.Delete();
             }

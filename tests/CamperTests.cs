@@ -99,6 +99,15 @@ public class CamperTests : IDisposable
     }
 
     [Fact]
+    public void EnteringGoesOnWhenTheMemoryFileCannotBeWritten()
+    {
+        Directory.CreateDirectory(Path.Combine("scripts", "Camper_Data", "camper_memory.ini"));
+        Play("drive camper");
+        Assert.Contains("DO_SCREEN_FADE_IN(450)", Play("hold H 1000"));
+        Assert.Equal("(151.38, -1007.73, -100)", Player.Position.ToString());
+    }
+
+    [Fact]
     public void HoldingHInAnotherVehicleDoesNothing()
     {
         List<string> calls = Play("drive faggio", "hold H 1000");
@@ -147,7 +156,7 @@ public class CamperTests : IDisposable
         List<string> calls = Play("at 155.2493 -1000.083 -99", "hold E 50");
         Assert.Contains("RESET_PED_VISIBLE_DAMAGE(Ped " + Player.Handle + ")", calls);
         Assert.Equal("(153.38, -1000.89, -100)", Player.Position.ToString());
-        Assert.True(Player.Exists());
+        Assert.DoesNotContain("Entity.Delete(Ped " + Player.Handle + ")", calls);
     }
 
     [Fact]
@@ -175,7 +184,7 @@ public class CamperTests : IDisposable
         Assert.Equal(new[] { "ADD_TO_CLOCK_TIME(8, 2, 15)" }, calls.Where(c => c.StartsWith("ADD_TO_CLOCK_TIME")));
         Assert.Equal("(152.67, -1004.45, -100)", Player.Position.ToString());
         Assert.False(visitor.Exists());
-        Assert.True(Player.Exists());
+        Assert.DoesNotContain("Entity.Delete(Ped " + Player.Handle + ")", calls);
     }
 
     private static IEnumerable<string> RadioCalls(List<string> calls) =>
@@ -214,6 +223,7 @@ public class CamperTests : IDisposable
         List<string> calls = Play("at 151.22 -1008.06 -99", "hold E 50");
         Assert.Contains("ADD_TEXT_COMPONENT_SUBSTRING_PLAYER_NAME(Press ~INPUT_CONTEXT~ to get back into the driver's seat)", calls);
         Assert.Equal(camperGone ? null : camper, Player.CurrentVehicle);
+        Assert.Equal(!camperGone, calls.Contains("SET_GRAVITY_LEVEL(0)"));
     }
 
     [Fact]
@@ -221,7 +231,7 @@ public class CamperTests : IDisposable
     {
         Enter();
         Assert.Contains("DISABLE_CONTROL_ACTION(0, 44, True)", Play("at 170 -1005.19 -99"));
-        Play("at 181 -1005.19 -99");
+        Assert.Contains("SET_GRAVITY_LEVEL(0)", Play("at 181 -1005.19 -99"));
         Assert.DoesNotContain("DISABLE_CONTROL_ACTION(0, 44, True)", Play("at 151.38 -1007.73 -100", "wait 48"));
     }
 

@@ -28,9 +28,10 @@ namespace GTA
 
         public bool Exists() => World.Entities.Contains(this);
 
-        /// <summary>Takes the entity out of the world; the player's own ped stays, as in the game.</summary>
+        /// <summary>Records the request and takes the entity out of the world; the player's own ped stays.</summary>
         public void Delete()
         {
+            Function.Record("Entity.Delete", this);
             if (this != Game.Player.Character) World.Entities.Remove(this);
         }
 

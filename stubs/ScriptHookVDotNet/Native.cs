@@ -13,7 +13,7 @@ namespace GTA.Native
     {
         ADD_CAM_SPLINE_NODE, ADD_TEXT_COMPONENT_SUBSTRING_PLAYER_NAME, ADD_TO_CLOCK_TIME, ATTACH_ENTITY_TO_ENTITY,
         BEGIN_TEXT_COMMAND_DISPLAY_HELP, BEGIN_TEXT_COMMAND_PRINT, BEGIN_TEXT_COMMAND_THEFEED_POST, CLEAR_PED_TASKS,
-        CREATE_CAM, CREATE_PED, DISABLE_CONTROL_ACTION, DO_SCREEN_FADE_IN, DO_SCREEN_FADE_OUT,
+        CREATE_CAM, CREATE_PED, DESTROY_CAM, DISABLE_CONTROL_ACTION, DO_SCREEN_FADE_IN, DO_SCREEN_FADE_OUT,
         END_TEXT_COMMAND_DISPLAY_HELP, END_TEXT_COMMAND_PRINT, END_TEXT_COMMAND_THEFEED_POST_MESSAGETEXT, GET_HASH_KEY,
         GET_PED_BONE_INDEX, GIVE_WEAPON_TO_PED, HAS_ANIM_DICT_LOADED, HAS_NAMED_PTFX_ASSET_LOADED,
         PLAY_PED_AMBIENT_SPEECH_WITH_VOICE, POINT_CAM_AT_COORD, RENDER_SCRIPT_CAMS, REQUEST_ANIM_DICT,
@@ -29,7 +29,7 @@ namespace GTA.Native
     }
 
     /// <summary>
-    /// One recorded call: a native's name (or its raw number), a task or a scaleform call, with its arguments.
+    /// One recorded call: a native's name (or its raw number), a task, a scaleform or a delete call, with its arguments.
     /// </summary>
     public sealed class NativeCall
     {
