@@ -15,17 +15,17 @@ using System.Media;
 /// </summary>
 public class FunctionalCampers : Script
 {
-    private Prop o1;
-    private Prop o2;
-    private Prop o3;
-    private Prop o4;
-    private Prop o5;
-    private Prop o6;
-    private Prop o7;
-    private Prop o8;
-    private Prop o9;
-    private Prop o10;
-    private Prop o11;
+    private Prop couchAnchor;
+    private Prop plate;
+    private Prop pizzaPlate;
+    private Prop vase;
+    private Prop hotdog;
+    private Prop burger;
+    private Prop clockRadio;
+    private Prop radio;
+    private Prop healthPack;
+    private Prop bedAnchor;
+    private Prop secondHotdog;
     private Ped p1;
     private Ped p2;
     private Ped p3;
@@ -139,7 +139,7 @@ public class FunctionalCampers : Script
             // Both hotdog props must exist, because StartEatingSequence attaches and deletes both.
             // Once it has run they are gone, so the prompt does not come back until re-entry
             // spawns them again.
-            if (o5 != null && o5.Exists() && o11 != null && o11.Exists())
+            if (hotdog != null && hotdog.Exists() && secondHotdog != null && secondHotdog.Exists())
             {
                 if (Game.Player.Character.Position.DistanceTo(new Vector3(154.28f, -1007.17f, -99f)) < 0.95f)
                 {
@@ -152,7 +152,7 @@ public class FunctionalCampers : Script
                     }
                 }
             }
-            if (o9 != null && o9.Exists())
+            if (healthPack != null && healthPack.Exists())
             {
                 if (Game.Player.Character.Position.DistanceTo(new Vector3(151.05f, -1001.79f, -99f)) < 0.95f)
                 {
@@ -167,7 +167,7 @@ public class FunctionalCampers : Script
                         }
                         // Deleting the pack makes healing single-use per session. Nothing in the
                         // shown code spawns it again after the one-time Cleanup.
-                        o9.Delete();
+                        healthPack.Delete();
                     }
                 }
             }
@@ -188,10 +188,10 @@ public class FunctionalCampers : Script
                     {
                         // An invisible anchor prop (opacity 0, health 25 so Cleanup deletes it
                         // later) holds the player in place for the sitting loop.
-                        o1 = SpawnProp("prop_ld_tooth", new Vector3(154.65f, -1002.62f, -98.98f),
+                        couchAnchor = SpawnProp("prop_ld_tooth", new Vector3(154.65f, -1002.62f, -98.98f),
                                                  new Vector3(11.00f, 10.00f, 123.82f),
                                                  dynamic: false, freeze: true, opacity: 0, health: 25);
-                        Function.Call(Hash.ATTACH_ENTITY_TO_ENTITY, Game.Player.Character.Handle, o1.Handle, 0, 0f, 0f, 0f, 0f, 0f, 0f, false, false, false, false, 2, true);
+                        Function.Call(Hash.ATTACH_ENTITY_TO_ENTITY, Game.Player.Character.Handle, couchAnchor.Handle, 0, 0f, 0f, 0f, 0f, 0f, 0f, false, false, false, false, 2, true);
                         Function.Call(Hash.REQUEST_ANIM_DICT, "missheistdocks2aleadinoutlsdh_2a_int");
                         while (!Function.Call<bool>(Hash.HAS_ANIM_DICT_LOADED, "missheistdocks2aleadinoutlsdh_2a_int")) Wait(0);
                         Function.Call(Hash.TASK_PLAY_ANIM, Game.Player.Character, "missheistdocks2aleadinoutlsdh_2a_int", "sitting_loop_wade",
@@ -252,9 +252,9 @@ public class FunctionalCampers : Script
                 ShowHelpTxt("Press ~INPUT_ENTER~ to get up");
                 if (Game.IsKeyPressed(Keys.F))
                 {
-                    // o1 is set only when sitting down, so onCouch being true implies the anchor
-                    // was spawned.
-                    o1.Delete();
+                    // couchAnchor is set only when sitting down, so onCouch being true implies the
+                    // anchor was spawned.
+                    couchAnchor.Delete();
                     Game.Player.Character.Position = new Vector3(154.25f, -1002.8f, -100);
                     Game.Player.Character.Heading = 117.6f;
                     onCouch = false;
@@ -443,15 +443,15 @@ public class FunctionalCampers : Script
 
                     // Hotdogs eaten in an earlier visit are spawned again on each entry, so food
                     // comes back but the health pack does not.
-                    if (o5 == null || o5.Exists() == false)
+                    if (hotdog == null || hotdog.Exists() == false)
                     {
-                        o5 = SpawnProp("prop_cs_hotdog_01", new Vector3(154.28f, -1007.17f, -99.31f),
+                        hotdog = SpawnProp("prop_cs_hotdog_01", new Vector3(154.28f, -1007.17f, -99.31f),
                                                  new Vector3(0.00f, 0.00f, -150.63f),
                                                  dynamic: false, freeze: true, opacity: 255, health: 25);
                     }
-                    if (o11 == null || o11.Exists() == false)
+                    if (secondHotdog == null || secondHotdog.Exists() == false)
                     {
-                        o11 = SpawnProp("prop_cs_hotdog_02", new Vector3(154.28f, -1007.17f, -101.31f),
+                        secondHotdog = SpawnProp("prop_cs_hotdog_02", new Vector3(154.28f, -1007.17f, -101.31f),
                                                  new Vector3(0.00f, 0.00f, -150.63f),
                                                  dynamic: false, freeze: true, opacity: 255, health: 25);
                     }
@@ -519,10 +519,10 @@ public class FunctionalCampers : Script
         Function.Call(Hash.SET_CAM_SPLINE_SMOOTHING_STYLE, splineCam, 0f);
         Function.Call(Hash.SET_CAM_ACTIVE, splineCam, true);
         Function.Call(Hash.RENDER_SCRIPT_CAMS, true, false, 0, true, false, 0);
-        o10 = SpawnProp("prop_ld_tooth", new Vector3(154.39f, -1004.66f, -98.98f),
+        bedAnchor = SpawnProp("prop_ld_tooth", new Vector3(154.39f, -1004.66f, -98.98f),
                                 new Vector3(3.00f, 0.00f, 77.79f),
                                 dynamic: false, freeze: true, opacity: 0, health: 25);
-        Function.Call(Hash.ATTACH_ENTITY_TO_ENTITY, Game.Player.Character.Handle, o10.Handle, 0, 0f, 0f, 0f, 0f, 0f, 0f, false, false, false, false, 2, true);
+        Function.Call(Hash.ATTACH_ENTITY_TO_ENTITY, Game.Player.Character.Handle, bedAnchor.Handle, 0, 0f, 0f, 0f, 0f, 0f, 0f, false, false, false, false, 2, true);
         Function.Call(Hash.REQUEST_ANIM_DICT, "savem_default@");
         while (!Function.Call<bool>(Hash.HAS_ANIM_DICT_LOADED, "savem_default@"))
         {
@@ -544,7 +544,7 @@ public class FunctionalCampers : Script
         Wait(1300);
         // Adds 8 hours, 2 minutes and 15 seconds to the in-game clock while the screen is black.
         Function.Call(Hash.ADD_TO_CLOCK_TIME, 8, 2, 15);
-        o10.Delete();
+        bedAnchor.Delete();
         Game.Player.Character.Position = new Vector3(152.6684f, -1004.453f, -100);
         Game.Player.Character.Heading = 80.2f;
         Wait(600);
@@ -594,7 +594,7 @@ public class FunctionalCampers : Script
         // Bone id 18905 is the attach point for both food props. The offsets and rotations below
         // are tuned to it.
         int hatBoneIndex = Function.Call<int>(Hash.GET_PED_BONE_INDEX, Game.Player.Character.Handle, 18905);
-        Function.Call(Hash.ATTACH_ENTITY_TO_ENTITY, o5, Game.Player.Character, hatBoneIndex, 0.113f, 0.031f, 0.027f, -18f, 131f, -30f, false, false, false, false, 2, true);
+        Function.Call(Hash.ATTACH_ENTITY_TO_ENTITY, hotdog, Game.Player.Character, hatBoneIndex, 0.113f, 0.031f, 0.027f, -18f, 131f, -30f, false, false, false, false, 2, true);
         string soundFile = @"scripts\\Camper_Data\\eat_sfx.wav";
         if (File.Exists(soundFile))
         {
@@ -603,11 +603,11 @@ public class FunctionalCampers : Script
         // The first prop is held for 1050 ms, the second for 1500 ms. Both are deleted, so the
         // spot is inactive until re-entry spawns them again.
         Script.Wait(1050);
-        o5.Delete();
-        Function.Call(Hash.ATTACH_ENTITY_TO_ENTITY, o11, Game.Player.Character, hatBoneIndex, 0.110f, 0.031f, 0.040f, 150f, 59f, -8.25f, false, false, false, false, 2, true);
+        hotdog.Delete();
+        Function.Call(Hash.ATTACH_ENTITY_TO_ENTITY, secondHotdog, Game.Player.Character, hatBoneIndex, 0.110f, 0.031f, 0.040f, 150f, 59f, -8.25f, false, false, false, false, 2, true);
         Game.Player.Character.Task.PlayAnimation("mp_player_inteat@burger", "mp_player_int_eat_burger_fp", 8f, -8, -1, AnimationFlags.UpperBodyOnly, 0);
         Script.Wait(1500);
-        o11.Delete();
+        secondHotdog.Delete();
         Game.Player.Character.Task.ClearAll();
         Function.Call(Hash.RESTORE_PLAYER_STAMINA, Game.Player.Handle, 1f);
         Function.Call(Hash.SPECIAL_ABILITY_CHARGE_ABSOLUTE, Game.Player.Handle, 100, true, 0);
@@ -932,33 +932,33 @@ public class FunctionalCampers : Script
                 prop.Delete();
             }
         }
-        o2 = SpawnProp("prop_plate_03", new Vector3(154.70f, -1007.08f, -99.33f),
+        plate = SpawnProp("prop_plate_03", new Vector3(154.70f, -1007.08f, -99.33f),
                                          new Vector3(0.00f, 0.00f, -108.98f),
                                          dynamic: false, freeze: true, opacity: 255, health: 25);
-        o3 = SpawnProp("v_res_tt_pizzaplate", new Vector3(154.57f, -1007.82f, -99.32f),
+        pizzaPlate = SpawnProp("v_res_tt_pizzaplate", new Vector3(154.57f, -1007.82f, -99.32f),
                                              new Vector3(0.00f, 0.00f, -61.48f),
                                              dynamic: false, freeze: true, opacity: 255, health: 25);
-        o4 = SpawnProp("v_res_mvasechinese", new Vector3(154.96f, -1007.69f, -99.34f),
+        vase = SpawnProp("v_res_mvasechinese", new Vector3(154.96f, -1007.69f, -99.34f),
                                              new Vector3(0.00f, 0.00f, 41.37f),
                                              dynamic: false, freeze: true, opacity: 255, health: 25);
-        o5 = SpawnProp("prop_cs_hotdog_01", new Vector3(154.28f, -1007.17f, -99.31f),
+        hotdog = SpawnProp("prop_cs_hotdog_01", new Vector3(154.28f, -1007.17f, -99.31f),
                                          new Vector3(0.00f, 0.00f, -150.63f),
                                          dynamic: false, freeze: true, opacity: 255, health: 25);
-        o6 = SpawnProp("prop_cs_burger_01", new Vector3(154.21f, -1007.39f, -99.29f),
+        burger = SpawnProp("prop_cs_burger_01", new Vector3(154.21f, -1007.39f, -99.29f),
                                          new Vector3(0.00f, 0.00f, -118.14f),
                                          dynamic: false, freeze: true, opacity: 255, health: 25);
-        o7 = SpawnProp("v_res_fa_radioalrm", new Vector3(155.37f, -1003.41f, -99.31f),
+        clockRadio = SpawnProp("v_res_fa_radioalrm", new Vector3(155.37f, -1003.41f, -99.31f),
                                          new Vector3(0.00f, 0.00f, -63.63f),
                                          dynamic: false, freeze: true, opacity: 255, health: 25);
-        o8 = SpawnProp("prop_radio_01", new Vector3(150.81f, -1005.19f, -99.21f),
+        radio = SpawnProp("prop_radio_01", new Vector3(150.81f, -1005.19f, -99.21f),
                                          new Vector3(0.00f, 0.00f, 79.84f),
                                          dynamic: false, freeze: true, opacity: 255, health: 25);
-        o9 = SpawnProp("prop_ld_health_pack", new Vector3(151.05f, -1001.79f, -99.26f),
+        healthPack = SpawnProp("prop_ld_health_pack", new Vector3(151.05f, -1001.79f, -99.26f),
                                          new Vector3(0.00f, 0.00f, 71.58f),
                                          dynamic: false, freeze: true, opacity: 255, health: 25);
         // Spawned two units below the table, so it stays out of sight until the eating sequence
         // attaches it to the hand.
-        o11 = SpawnProp("prop_cs_hotdog_02", new Vector3(154.28f, -1007.17f, -101.31f),
+        secondHotdog = SpawnProp("prop_cs_hotdog_02", new Vector3(154.28f, -1007.17f, -101.31f),
                                          new Vector3(0.00f, 0.00f, -150.63f),
                                          dynamic: false, freeze: true, opacity: 255, health: 25);
     }
