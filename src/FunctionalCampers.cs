@@ -63,9 +63,9 @@ public class FunctionalCampers : Script
     private readonly Vector3 camperDoor = new Vector3(151.22f, -1008.06f, -99f);
     private bool onCouch = false;
     private bool radioActive = false;
-    private bool cleanup = false;
-    private int splineCam;
-    private int splineCam2;
+    private bool cleanedUp = false;
+    private int sleepCam;
+    private int showerCam;
     public FunctionalCampers()
 {
     this.Tick += OnTick;
@@ -108,10 +108,10 @@ public class FunctionalCampers : Script
         Update();
         // The first tick is the earliest point where Cleanup's waits and spawns can run, so it is
         // done here and not in the constructor.
-        if (!cleanup)
+        if (!cleanedUp)
         {
             Cleanup();
-            cleanup = true;
+            cleanedUp = true;
         }
         Ped playerPed = Game.Player.Character;
         // Wandering more than 30 units from the interior centre ends the in-camper state, even if
@@ -507,17 +507,17 @@ public class FunctionalCampers : Script
     /// </summary>
     private void SleepSequence()
     {
-        splineCam = Function.Call<int>(Hash.CREATE_CAM, "DEFAULT_SPLINE_CAMERA", true);
+        sleepCam = Function.Call<int>(Hash.CREATE_CAM, "DEFAULT_SPLINE_CAMERA", true);
         Function.Call(Hash.SET_CAM_ACTIVE, cutscene1, true);
         // Both spline nodes share one position, so the camera stays put and only its aim changes.
-        Function.Call(Hash.ADD_CAM_SPLINE_NODE, splineCam, 154.37, -1005.53, -98.83, 0f, 0f, 0f, 8000, 0, 2);
-        Function.Call(Hash.SET_CAM_FOV, splineCam, 50f);
-        Function.Call(Hash.POINT_CAM_AT_COORD, splineCam, 155.58, -1005.31, -98.66);
-        Function.Call(Hash.ADD_CAM_SPLINE_NODE, splineCam, 154.37, -1005.53, -98.83, 0f, 0f, 0f, 8000, 0, 2);
-        Function.Call(Hash.POINT_CAM_AT_COORD, splineCam, 155.56, -1004.51, -98.93);
-        Function.Call(Hash.SET_CAM_FOV, splineCam, 50f);
-        Function.Call(Hash.SET_CAM_SPLINE_SMOOTHING_STYLE, splineCam, 0f);
-        Function.Call(Hash.SET_CAM_ACTIVE, splineCam, true);
+        Function.Call(Hash.ADD_CAM_SPLINE_NODE, sleepCam, 154.37, -1005.53, -98.83, 0f, 0f, 0f, 8000, 0, 2);
+        Function.Call(Hash.SET_CAM_FOV, sleepCam, 50f);
+        Function.Call(Hash.POINT_CAM_AT_COORD, sleepCam, 155.58, -1005.31, -98.66);
+        Function.Call(Hash.ADD_CAM_SPLINE_NODE, sleepCam, 154.37, -1005.53, -98.83, 0f, 0f, 0f, 8000, 0, 2);
+        Function.Call(Hash.POINT_CAM_AT_COORD, sleepCam, 155.56, -1004.51, -98.93);
+        Function.Call(Hash.SET_CAM_FOV, sleepCam, 50f);
+        Function.Call(Hash.SET_CAM_SPLINE_SMOOTHING_STYLE, sleepCam, 0f);
+        Function.Call(Hash.SET_CAM_ACTIVE, sleepCam, true);
         Function.Call(Hash.RENDER_SCRIPT_CAMS, true, false, 0, true, false, 0);
         bedAnchor = SpawnProp("prop_ld_tooth", new Vector3(154.39f, -1004.66f, -98.98f),
                                 new Vector3(3.00f, 0.00f, 77.79f),
@@ -565,7 +565,7 @@ public class FunctionalCampers : Script
         // Script cameras are switched off before fading in, so the wake-up is seen from the
         // gameplay camera.
         Function.Call(Hash.RENDER_SCRIPT_CAMS, false, false, 0, true, false, 0);
-        Function.Call(Hash.DESTROY_CAM, splineCam, false);
+        Function.Call(Hash.DESTROY_CAM, sleepCam, false);
         Function.Call(Hash.SET_GAMEPLAY_CAM_MAX_MOTION_BLUR_STRENGTH_THIS_UPDATE, true);
         Function.Call(Hash.REQUEST_ANIM_DICT, "switch@franklin@bed");
         while (!Function.Call<bool>(Hash.HAS_ANIM_DICT_LOADED, "switch@franklin@bed"))
@@ -593,8 +593,8 @@ public class FunctionalCampers : Script
         Game.Player.Character.Task.PlayAnimation("mp_player_inteat@burger", "mp_player_int_eat_burger", 8f, -8, -1, AnimationFlags.UpperBodyOnly, 0);
         // Bone id 18905 is the attach point for both food props. The offsets and rotations below
         // are tuned to it.
-        int hatBoneIndex = Function.Call<int>(Hash.GET_PED_BONE_INDEX, Game.Player.Character.Handle, 18905);
-        Function.Call(Hash.ATTACH_ENTITY_TO_ENTITY, hotdog, Game.Player.Character, hatBoneIndex, 0.113f, 0.031f, 0.027f, -18f, 131f, -30f, false, false, false, false, 2, true);
+        int handBoneIndex = Function.Call<int>(Hash.GET_PED_BONE_INDEX, Game.Player.Character.Handle, 18905);
+        Function.Call(Hash.ATTACH_ENTITY_TO_ENTITY, hotdog, Game.Player.Character, handBoneIndex, 0.113f, 0.031f, 0.027f, -18f, 131f, -30f, false, false, false, false, 2, true);
         string soundFile = @"scripts\\Camper_Data\\eat_sfx.wav";
         if (File.Exists(soundFile))
         {
@@ -604,7 +604,7 @@ public class FunctionalCampers : Script
         // spot is inactive until re-entry spawns them again.
         Script.Wait(1050);
         hotdog.Delete();
-        Function.Call(Hash.ATTACH_ENTITY_TO_ENTITY, secondHotdog, Game.Player.Character, hatBoneIndex, 0.110f, 0.031f, 0.040f, 150f, 59f, -8.25f, false, false, false, false, 2, true);
+        Function.Call(Hash.ATTACH_ENTITY_TO_ENTITY, secondHotdog, Game.Player.Character, handBoneIndex, 0.110f, 0.031f, 0.040f, 150f, 59f, -8.25f, false, false, false, false, 2, true);
         Game.Player.Character.Task.PlayAnimation("mp_player_inteat@burger", "mp_player_int_eat_burger_fp", 8f, -8, -1, AnimationFlags.UpperBodyOnly, 0);
         Script.Wait(1500);
         secondHotdog.Delete();
@@ -660,18 +660,18 @@ public class FunctionalCampers : Script
         }
         Function.Call(Hash._USE_PARTICLE_FX_ASSET_NEXT_CALL, "core");
         Function.Call(Hash.START_PARTICLE_FX_NON_LOOPED_AT_COORD, "ent_sht_water_tower", 155.07f, -1000.22f, -98.27f, 180f, 0f, 0f, 5f, false, false, false);
-        splineCam2 = Function.Call<int>(Hash.CREATE_CAM, "DEFAULT_SPLINE_CAMERA", true);
+        showerCam = Function.Call<int>(Hash.CREATE_CAM, "DEFAULT_SPLINE_CAMERA", true);
         Function.Call(Hash.SET_CAM_ACTIVE, cutscene2, true);
-        Function.Call(Hash.ADD_CAM_SPLINE_NODE, splineCam2, 154.21, -1000.78, -98.15, 0f, 0f, 0f, 8000, 0, 2);
-        Function.Call(Hash.SET_CAM_FOV, splineCam2, 50f);
-        Function.Call(Hash.POINT_CAM_AT_COORD, splineCam2, 155.12, -1000.21, -98.25);
-        Function.Call(Hash.ADD_CAM_SPLINE_NODE, splineCam2, 154.21, -1000.78, -98.15, 0f, 0f, 0f, 8000, 0, 2);
-        Function.Call(Hash.POINT_CAM_AT_COORD, splineCam2, 155.12, -1000.21, -98.25);
-        Function.Call(Hash.SET_CAM_FOV, splineCam2, 50f);
-        Function.Call(Hash.SET_CAM_SPLINE_SMOOTHING_STYLE, splineCam2, 0f);
-        Function.Call(Hash.SET_CAM_ACTIVE, splineCam2, true);
+        Function.Call(Hash.ADD_CAM_SPLINE_NODE, showerCam, 154.21, -1000.78, -98.15, 0f, 0f, 0f, 8000, 0, 2);
+        Function.Call(Hash.SET_CAM_FOV, showerCam, 50f);
+        Function.Call(Hash.POINT_CAM_AT_COORD, showerCam, 155.12, -1000.21, -98.25);
+        Function.Call(Hash.ADD_CAM_SPLINE_NODE, showerCam, 154.21, -1000.78, -98.15, 0f, 0f, 0f, 8000, 0, 2);
+        Function.Call(Hash.POINT_CAM_AT_COORD, showerCam, 155.12, -1000.21, -98.25);
+        Function.Call(Hash.SET_CAM_FOV, showerCam, 50f);
+        Function.Call(Hash.SET_CAM_SPLINE_SMOOTHING_STYLE, showerCam, 0f);
+        Function.Call(Hash.SET_CAM_ACTIVE, showerCam, true);
         Function.Call(Hash.RENDER_SCRIPT_CAMS, true, false, 0, true, false, 0);
-        Function.Call(Hash.SHAKE_CAM, splineCam2, "HAND_SHAKE", 0.5f);
+        Function.Call(Hash.SHAKE_CAM, showerCam, "HAND_SHAKE", 0.5f);
         Wait(1000);
         Function.Call(Hash.REQUEST_NAMED_PTFX_ASSET, "core");
         while (!Function.Call<bool>(Hash.HAS_NAMED_PTFX_ASSET_LOADED, "core"))
@@ -721,7 +721,7 @@ public class FunctionalCampers : Script
         Function.Call(Hash.DO_SCREEN_FADE_OUT, 1000);
         Wait(1720);
         Function.Call(Hash.RENDER_SCRIPT_CAMS, false, false, 0, true, false, 0);
-        Function.Call(Hash.DESTROY_CAM, splineCam2, false);
+        Function.Call(Hash.DESTROY_CAM, showerCam, false);
         Function.Call(Hash.SET_GAMEPLAY_CAM_MAX_MOTION_BLUR_STRENGTH_THIS_UPDATE, true);
         Function.Call(Hash.DO_SCREEN_FADE_IN, 1000);
         // As in the sleep sweep, the player, still in the stall within 10 units, is skipped.
@@ -871,14 +871,14 @@ public class FunctionalCampers : Script
         {
             return Array.Empty<string>();
         }
-        System.Text.Encoding ecoding = System.Text.Encoding.UTF8;
+        System.Text.Encoding encoding = System.Text.Encoding.UTF8;
         List<string> output = new List<string>();
         int read = 0;
         for (int i = 1; i <= input.Length; i++)
         {
             // The piece is grown one char at a time. Once it is one char over the limit,
             // everything but the last char is emitted, and that char starts the next piece.
-            if (ecoding.GetByteCount(input.Substring(read, i - read)) > maxByteLengthPerString)
+            if (encoding.GetByteCount(input.Substring(read, i - read)) > maxByteLengthPerString)
             {
                 output.Add(input.Substring(read, i - read - 1));
                 read = i - 1;
