@@ -363,7 +363,7 @@ public class FunctionalCampers : Script
         }
         if (!inCamper)
         {
-            if ((!playerPed.IsInVehicle()))
+            if (!playerPed.IsInVehicle())
             {
                 // Leaving the vehicle resets the hold, so the time spent holding H has to be
                 // continuous while seated.
@@ -372,8 +372,8 @@ public class FunctionalCampers : Script
             }
 
             Vehicle veh = playerPed.CurrentVehicle;
-            if ((!veh.Exists() ||
-                            veh.Model.Hash != Game.GenerateHash("camper")))
+            if (!veh.Exists() ||
+                            veh.Model.Hash != Game.GenerateHash("camper"))
             {
                 holdTimer = 0f;
                 return;
@@ -765,7 +765,7 @@ public class FunctionalCampers : Script
             Function.Call(Hash.SET_PED_SUFFERS_CRITICAL_HITS, ped, false);
         }
         Function.Call(Hash.GIVE_WEAPON_TO_PED, ped, weapon, false, true);
-        Function.Call(Hash.SET_PED_COMBAT_MOVEMENT, ped, (int)combatMovement);
+        Function.Call(Hash.SET_PED_COMBAT_MOVEMENT, ped, combatMovement);
         Function.Call(Hash.SET_PED_ACCURACY, ped, accuracy);
         Function.Call(Hash.SET_PED_FIRING_PATTERN, ped, firePattern);
         Function.Call(Hash.SET_PED_SHOOT_RATE, ped, fireRate);
@@ -796,12 +796,12 @@ public class FunctionalCampers : Script
         {
             return null;
         }
-        Function.Call(Hash.SET_VEHICLE_MOD_COLOR_1, vehicle, (int)col1type, col1, prl);
-        Function.Call(Hash.SET_VEHICLE_MOD_COLOR_2, vehicle, (int)col2type, col2);
+        Function.Call(Hash.SET_VEHICLE_MOD_COLOR_1, vehicle, col1type, col1, prl);
+        Function.Call(Hash.SET_VEHICLE_MOD_COLOR_2, vehicle, col2type, col2);
         // The mod kit has to be set before SET_VEHICLE_MOD, or the livery mod is not applied.
-        Function.Call(Hash.SET_VEHICLE_MOD_KIT, vehicle, (int)0);
-        Function.Call(Hash.SET_VEHICLE_MOD, vehicle, (int)48, livery, false);
-        Function.Call(Hash.SET_VEHICLE_NUMBER_PLATE_TEXT, vehicle, (string)license);
+        Function.Call(Hash.SET_VEHICLE_MOD_KIT, vehicle, 0);
+        Function.Call(Hash.SET_VEHICLE_MOD, vehicle, 48, livery, false);
+        Function.Call(Hash.SET_VEHICLE_NUMBER_PLATE_TEXT, vehicle, license);
         vehicle.IsPersistent = true;
         // Heading is set again after creation so the requested facing is kept.
         vehicle.Heading = heading;
