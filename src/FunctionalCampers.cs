@@ -160,7 +160,7 @@ public class FunctionalCampers : Script
                     if (Game.IsKeyPressed(Keys.E))
                     {
                         Game.Player.Character.Health = Game.Player.Character.MaxHealth;
-                        string soundFile = @"scripts\\Camper_Data\\heal_sfx.wav";
+                        string soundFile = @"scripts\Camper_Data\heal_sfx.wav";
                         if (File.Exists(soundFile))
                         {
                             try { new SoundPlayer(soundFile).Play(); } catch { }
@@ -311,7 +311,7 @@ public class FunctionalCampers : Script
                     if (Game.IsKeyPressed(Keys.E))
                     {
                         radioActive = true;
-                        string soundFile = @"scripts\\Camper_Data\\radio_on.wav";
+                        string soundFile = @"scripts\Camper_Data\radio_on.wav";
                         if (File.Exists(soundFile))
                         {
                             try { new SoundPlayer(soundFile).Play(); } catch { }
@@ -332,7 +332,7 @@ public class FunctionalCampers : Script
                     if (Game.IsKeyPressed(Keys.F))
                     {
                         radioActive = false;
-                        string soundFile = @"scripts\\Camper_Data\\radio_off.wav";
+                        string soundFile = @"scripts\Camper_Data\radio_off.wav";
                         if (File.Exists(soundFile))
                         {
                             try { new SoundPlayer(soundFile).Play(); } catch { }
@@ -414,7 +414,7 @@ public class FunctionalCampers : Script
                             ped.Delete();
                         }
                     }
-                    string soundFile = @"scripts\\Camper_Data\\enter_sfx.wav";
+                    string soundFile = @"scripts\Camper_Data\enter_sfx.wav";
                     if (File.Exists(soundFile))
                     {
                         try { new SoundPlayer(soundFile).Play(); } catch { }
@@ -476,7 +476,7 @@ public class FunctionalCampers : Script
                 {
                     // Fade out and play enter sound
                     Function.Call(Hash.DO_SCREEN_FADE_OUT, 700);
-                    string soundFile = @"scripts\\Camper_Data\\enter_sfx.wav";
+                    string soundFile = @"scripts\Camper_Data\enter_sfx.wav";
                     if (File.Exists(soundFile))
                     {
                         try { new SoundPlayer(soundFile).Play(); } catch { }
@@ -557,7 +557,7 @@ public class FunctionalCampers : Script
                 ped.Delete();
             }
         }
-        string soundFile = @"scripts\\Camper_Data\\wake_up.wav";
+        string soundFile = @"scripts\Camper_Data\wake_up.wav";
         if (File.Exists(soundFile))
         {
             try { new SoundPlayer(soundFile).Play(); } catch { }
@@ -595,7 +595,7 @@ public class FunctionalCampers : Script
         // are tuned to it.
         int handBoneIndex = Function.Call<int>(Hash.GET_PED_BONE_INDEX, Game.Player.Character.Handle, 18905);
         Function.Call(Hash.ATTACH_ENTITY_TO_ENTITY, hotdog, Game.Player.Character, handBoneIndex, 0.113f, 0.031f, 0.027f, -18f, 131f, -30f, false, false, false, false, 2, true);
-        string soundFile = @"scripts\\Camper_Data\\eat_sfx.wav";
+        string soundFile = @"scripts\Camper_Data\eat_sfx.wav";
         if (File.Exists(soundFile))
         {
             try { new SoundPlayer(soundFile).Play(); } catch { }
